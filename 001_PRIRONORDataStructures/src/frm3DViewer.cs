@@ -191,8 +191,8 @@ namespace PRIRONOR.DataStructures {
             _BPData = new clsBPData();
             // The sample has two streams and a rod joining them. The connector looks its ends up
             // by name, so both streams must be added before it.
-            _BPData.Add(new clsBPStream("Grünes_Ende", eColorCode.GREEN, 0, 0, 500));
-            _BPData.Add(new clsBPStream("Rotes_Ende", eColorCode.RED, 0, 0, 1500));
+            _BPData.Add(new clsBPStream("Grünes_Ende", eColorCode.G, 0, 0, 500));
+            _BPData.Add(new clsBPStream("Rotes_Ende", eColorCode.R, 0, 0, 1500));
             _BPData.Add(new clsBPConnector("Stab", _BPData["Grünes_Ende"], _BPData["Rotes_Ende"], 0.05f));
         }
         private void btnSave_Click(object sender, System.EventArgs e) {

@@ -86,7 +86,7 @@ namespace PRIRONOR.DataStructures
 
         public void Paint()
         {
-            if (this.Type == eVecType.measured)
+            if (this.Type == eVecType.Valid)
             {
                 // Translates the current matrix without restoring it, so the caller must push and
                 // pop around this call.

@@ -1,6 +1,6 @@
 using System;
 using PRIRONOR;
-using MathBase;
+using PRIRONOR.MathBase;
 namespace PRIRONOR.DataStructures
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using PRIRONOR;
-using MathBase;
+using PRIRONOR.MathBase;
 
 namespace PRIRONOR.DataStructures
 {

@@ -168,31 +168,31 @@ namespace PRIRONOR.DataStructures
                     // A missing frame yields a fresh BodyPoint whose type is checked here; the
                     // division by 1000 must keep that type for the check to work.
                     _a1 = (vector3f)_BP1a[FrameID] / 1000;
-                    if (_a1.Type == eVecType.unknown) return -1;
+                    if (_a1.Type == eVecType.Invalid) return -1;
                     _b1 = (vector3f)_BP1b[FrameID] / 1000;
-                    if (_b1.Type == eVecType.unknown) return -1;
+                    if (_b1.Type == eVecType.Invalid) return -1;
                                         
                     // Midpoint of the pair: a1 + (b1 - a1)/2, e.g. a1=(0,0,0), b1=(2,0,0) gives
                     // (1,0,0).
                     _x1 = _a1 + ((_b1 - _a1) / 2);
 
                     _a2 = (vector3f)_BP2a[FrameID] / 1000;
-                    if (_a2.Type == eVecType.unknown) return -1;
+                    if (_a2.Type == eVecType.Invalid) return -1;
                     _b2 = (vector3f)_BP2b[FrameID] / 1000;
-                    if (_b2.Type == eVecType.unknown) return -1;
+                    if (_b2.Type == eVecType.Invalid) return -1;
 
                     _x2 = _a2 + ((_b2 - _a2) / 2);
                     break;
                 // [3] : name1:BPa1, name2:BPa2, name3:BPb2
                 case 3:
                     _x1 = (vector3f)_BP1a[FrameID] / 1000;
-                    if (_x1.Type == eVecType.unknown) return -1;
+                    if (_x1.Type == eVecType.Invalid) return -1;
                     
                     _a2 = (vector3f)_BP2a[FrameID] / 1000;
-                    if (_a2.Type == eVecType.unknown) return -1;
+                    if (_a2.Type == eVecType.Invalid) return -1;
                     
                     _b2 = (vector3f)_BP2b[FrameID] / 1000;
-                    if (_b2.Type == eVecType.unknown) return -1;
+                    if (_b2.Type == eVecType.Invalid) return -1;
                     
                     _x2 = _a2 + ((_b2 - _a2) / 2);
                     break;
@@ -200,9 +200,9 @@ namespace PRIRONOR.DataStructures
                 case 2:
                 default:
                     _x1 = (vector3f)_BP1a[FrameID] / 1000;
-                    if (_x1.Type == eVecType.unknown) return -1;
+                    if (_x1.Type == eVecType.Invalid) return -1;
                     _x2 = (vector3f)_BP2a[FrameID] / 1000;
-                    if (_x2.Type == eVecType.unknown) return -1;
+                    if (_x2.Type == eVecType.Invalid) return -1;
                     break;
             }
 
@@ -270,29 +270,29 @@ namespace PRIRONOR.DataStructures
                 // [4] : name1:BPa1, name2:BPb1, name3:BPa2, name4:BPb2
                 case 4:
                     _a1 = (vector3f)_BP1a[FrameID] / 1000;
-                    if (_a1.Type == eVecType.unknown) return;
+                    if (_a1.Type == eVecType.Invalid) return;
                     _b1 = (vector3f)_BP1b[FrameID] / 1000;
-                    if (_b1.Type == eVecType.unknown) return;
+                    if (_b1.Type == eVecType.Invalid) return;
 
                     _x1 = _a1 + ((_b1 - _a1) / 2);
 
                     _a2 = (vector3f)_BP2a[FrameID] / 1000;
-                    if (_a2.Type == eVecType.unknown) return;
+                    if (_a2.Type == eVecType.Invalid) return;
                     _b2 = (vector3f)_BP2b[FrameID] / 1000;
-                    if (_b2.Type == eVecType.unknown) return;
+                    if (_b2.Type == eVecType.Invalid) return;
 
                     _x2 = _a2 + ((_b2 - _a2) / 2);
                     break;
                 // [3] : name1:BPa1, name2:BPa2, name3:BPb2
                 case 3:
                     _x1 = (vector3f)_BP1a[FrameID] / 1000;
-                    if (_x1.Type == eVecType.unknown) return;
+                    if (_x1.Type == eVecType.Invalid) return;
 
                     _a2 = (vector3f)_BP2a[FrameID] / 1000;
-                    if (_a2.Type == eVecType.unknown) return;
+                    if (_a2.Type == eVecType.Invalid) return;
 
                     _b2 = (vector3f)_BP2b[FrameID] / 1000;
-                    if (_b2.Type == eVecType.unknown) return;
+                    if (_b2.Type == eVecType.Invalid) return;
 
                     _x2 = _a2 + ((_b2 - _a2) / 2);
                     break;
@@ -300,9 +300,9 @@ namespace PRIRONOR.DataStructures
                 case 2:
                 default:
                     _x1 = (vector3f)_BP1a[FrameID] / 1000;
-                    if (_x1.Type == eVecType.unknown) return;
+                    if (_x1.Type == eVecType.Invalid) return;
                     _x2 = (vector3f)_BP2a[FrameID] / 1000;
-                    if (_x2.Type == eVecType.unknown) return;
+                    if (_x2.Type == eVecType.Invalid) return;
                     break;
             }
 

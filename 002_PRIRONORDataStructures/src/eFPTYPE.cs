@@ -1,5 +1,5 @@
 using PRIRONOR;
-using MathBase;
+using PRIRONOR.MathBase;
 namespace PRIRONOR.DataStructures
 {
     public enum eFPType
