@@ -148,9 +148,10 @@ int SetPixelFormat(uint32_t hdc, int format, const PIXELFORMATDESCRIPTOR *pfd)
     if (XGetGeometry(display, hdc, &root, &x, &y, &width, &height, &border, &depth)) {
         attrs.background_pixmap = None;
         attrs.border_pixel = 0;
+        attrs.backing_store = Always;
         attrs.colormap = XCreateColormap(display, root, vi->visual, AllocNone);
         s->child = XCreateWindow(display, hdc, 0, 0, width, height, 0, vi->depth, InputOutput,
-                                 vi->visual, CWBackPixmap | CWBorderPixel | CWColormap, &attrs);
+                                 vi->visual, CWBackPixmap | CWBorderPixel | CWBackingStore | CWColormap, &attrs);
         XMapWindow(display, s->child);
     }
     XSync(display, False);
