@@ -188,12 +188,14 @@ namespace PRIRONOR.DataStructures {
         #endregion
         #region File
         private void btnCreate_Click(object sender, System.EventArgs e) {
-            _BPData = new clsBPData();
+            _BPData.Clear();
             // The sample has two streams and a rod joining them. The connector looks its ends up
             // by name, so both streams must be added before it.
             _BPData.Add(new clsBPStream("Grünes_Ende", eColorCode.G, 0, 0, 500));
             _BPData.Add(new clsBPStream("Rotes_Ende", eColorCode.R, 0, 0, 1500));
             _BPData.Add(new clsBPConnector("Stab", _BPData["Grünes_Ende"], _BPData["Rotes_Ende"], 0.05f));
+            this.UpdateFields();
+            OnReDraw();
         }
         private void btnSave_Click(object sender, System.EventArgs e) {
             System.Windows.Forms.SaveFileDialog SaveDialog = new SaveFileDialog();
