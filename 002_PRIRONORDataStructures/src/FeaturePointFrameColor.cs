@@ -5,7 +5,8 @@ using System.Collections;
 namespace PRIRONOR.DataStructures
 {
     /// <summary>
-    /// Feature points of one colour in one camera frame, keyed by their frame number.
+    /// Feature points of one colour in one camera frame, keyed by the points themselves, so they
+    /// stay in position order.
     /// </summary>
     public class FeaturePointFrameColor : SortedList
     {
@@ -39,11 +40,12 @@ namespace PRIRONOR.DataStructures
 
 
         /// <summary>
-        /// Keyed by the point's fid, so two points with the same fid in one frame throw on Add.
+        /// Keyed by the point itself, which compares by position, so a second point at the same
+        /// position in one frame throws on Add.
         /// </summary>
         public virtual void Add(FeaturePoint FP)
         {
-            base.Add(FP.fid, FP);
+            base.Add(FP, FP);
         }
 
 
