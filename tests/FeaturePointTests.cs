@@ -56,7 +56,7 @@ namespace PRIRONOR.Tests
             Assert.Equal(11, read.P(0).tid);
             Assert.Equal(eColorCode.W, read.P(0).Color);
             Assert.Equal(2, read.Pred.Count);
-            Assert.Equal(0, new FeaturePointFrame("7;cam;0;3").Count);
+            Assert.Empty(new FeaturePointFrame("7;cam;0;3"));
         }
 
         [Fact]
@@ -120,7 +120,7 @@ namespace PRIRONOR.Tests
             Assert.Equal(2, first.Count);
             Assert.Equal(6, first["c1"].Count);
             Assert.Equal(3, first.F_Red["c1"].Count);
-            Assert.Equal(1, first.F_Blue["c2"].Count);
+            Assert.Single(first.F_Blue["c2"]);
 
             clsFPFrameArray second = new clsFPFrameArray(11);
             second.Add(first);

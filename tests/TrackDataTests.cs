@@ -44,7 +44,7 @@ namespace PRIRONOR.Tests
             Assert.Equal(new[] { 4f, 5f, 6f }, new[] { loaded["a"][3].X, loaded["a"][3].Y, loaded["a"][3].Z });
             Assert.Equal(1, loaded.FirstFrame);
             Assert.Equal(4, loaded.LastFrame);
-            Assert.Equal(1, loaded.DataRed.Count);
+            Assert.Single(loaded.DataRed);
             Assert.Same(loaded["b"], loaded.DataGreen["b"]);
             Assert.Same(loaded["c"], loaded.DataBlue["c"]);
 
@@ -72,7 +72,7 @@ namespace PRIRONOR.Tests
             other.Add(Stream("new", eColorCode.B, new BodyPoint(1, 1, 1, 0)));
             SaveAndReadBack(other, data);
             Assert.Equal(new object[] { "new" }, new object[] { data.GetKey(0) });
-            Assert.Equal(0, data.DataRed.Count);
+            Assert.Empty(data.DataRed);
         }
 
         [Fact]
@@ -81,7 +81,7 @@ namespace PRIRONOR.Tests
             clsBPData data = new clsBPData();
             data.Add(Stream("a", eColorCode.R));
             Assert.Throws<System.ArgumentException>(() => data.Add(Stream("a", eColorCode.G)));
-            Assert.Equal(0, data.DataGreen.Count);
+            Assert.Empty(data.DataGreen);
         }
 
         [Fact]
@@ -94,7 +94,7 @@ namespace PRIRONOR.Tests
             clsBPStream stream = new clsBPStream("s;82;2;0:1:2:3:0;5:4:5:6:0");
             Assert.Equal("s;82;2;0:1:2:3:0;5:4:5:6:0", stream.ToString());
             Assert.Equal(eColorCode.R, stream[5].Color);
-            Assert.Equal(0, new clsBPStream("e;66;0").Count);
+            Assert.Empty(new clsBPStream("e;66;0"));
 
             // A point without a frame number takes the stream's count.
             clsBPStream counted = Stream("n", eColorCode.B, new BodyPoint(1, 1, 1, -1), new BodyPoint(2, 2, 2, -1));
@@ -172,7 +172,7 @@ namespace PRIRONOR.Tests
             string file = Path.GetTempFileName();
             File.WriteAllLines(file, new[] { "1", "1", "a;82;1;0:0:0:0:0", "ax;0.5;2;a;;x;" });
             clsBPData loaded = new clsBPData(file);
-            Assert.Equal(1, loaded.Count);
+            Assert.Single(loaded);
         }
     }
 }
