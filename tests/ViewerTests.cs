@@ -142,6 +142,13 @@ namespace PRIRONOR.Tests
         }
 
         [Fact]
+        public void StopBeforeAnyDataStaysOnFrameZero()
+        {
+            Call("btnStopPlay_Click", EventArgs.Empty);
+            Assert.Equal(0, Slider.Value);
+        }
+
+        [Fact]
         public void PlayStepsAndLoopsOverTheFrames()
         {
             Data.Load(WriteWalk());

@@ -326,8 +326,9 @@ namespace PRIRONOR.DataStructures {
 
         private void btnStopPlay_Click(object sender, System.EventArgs e) {
             _Clock.Stop();
-            // Stop also rewinds to the first frame.
-            tbrFrame.Value = _BPData.FirstFrame;
+            // Stop also rewinds to the first frame, the slider's minimum since the last Load or
+            // Create (0 before any data, where FirstFrame would be -1).
+            tbrFrame.Value = tbrFrame.Minimum;
             OnReDraw();
         }
 
