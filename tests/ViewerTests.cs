@@ -25,7 +25,10 @@ namespace PRIRONOR.Tests
         {
             _view = Field<cls3DView>(_form, "_3DView");
             _form.Show();
-            Pump(500);
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (Field<uint>(_view, "_OpenGLRC") == 0 && DateTime.Now < end)
+                Pump(50);
+            Pump(300);
         }
 
         public void Dispose()
