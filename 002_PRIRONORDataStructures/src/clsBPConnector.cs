@@ -234,8 +234,8 @@ namespace PRIRONOR.DataStructures
        
         /// <summary>
         /// Returns -1 when the length cannot be measured, otherwise max of both slopes times the
-        /// length change against the base length from frame 0; e.g. base 1, elasticity 2 gives mh 0.5, ml -2, so length 1.2 scores 0.1
-        /// and length 0.9 scores 0.2.
+        /// length change against the base length from frame 0; e.g. base 1, elasticity 2 gives
+        /// mh 0.5, ml -2, so length 1.2 scores 0.1 and length 0.9 scores 0.2.
         /// </summary>
         public float ConnectorQuality(int FrameID)
         {
