@@ -6,7 +6,7 @@ namespace PRIRONOR.Tests
 {
     public class FeaturePointTests
     {
-        internal static FeaturePointFrame Frame(int fid, string cid, params FeaturePoint[] points)
+        private static FeaturePointFrame Frame(int fid, string cid, params FeaturePoint[] points)
         {
             FeaturePointFrame frame = new FeaturePointFrame(fid, cid);
             foreach (FeaturePoint point in points)

@@ -82,7 +82,8 @@ namespace PRIRONOR.Tests
         private TrackBar Slider { get { return Field<TrackBar>(_form, "tbrFrame"); } }
         private clsBPData Data { get { return Field<clsBPData>(_form, "_BPData"); } }
 
-        private string WriteWalk()
+        /// <summary>Load's data path: the file read into the form's data, then the slider set.</summary>
+        private void LoadWalk()
         {
             string file = Path.GetTempFileName();
             File.WriteAllLines(file, new[] {
@@ -90,7 +91,8 @@ namespace PRIRONOR.Tests
                 "Top;82;4;2:0:0:1500:0;3:300:0:1500:0;4:600:0:1500:0;5:900:0:1500:0",
                 "Bottom;66;4;2:0:0:500:0;3:300:300:500:0;4:600:600:500:0;5:900:300:500:0",
                 "Leg;0.05;2;Top;;Bottom;" });
-            return file;
+            Data.Load(file);
+            typeof(frm3DViewer).GetMethod("UpdateFields", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, null);
         }
 
         [Fact]
@@ -125,8 +127,7 @@ namespace PRIRONOR.Tests
         public void LoadAfterCreateSetsTheSliderAndTheSliderAndStopSetTheViewsFrame()
         {
             Call("btnCreate_Click", EventArgs.Empty);
-            Data.Load(WriteWalk());
-            typeof(frm3DViewer).GetMethod("UpdateFields", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, null);
+            LoadWalk();
             _form.OnReDraw();
             Assert.Equal(2, Slider.Minimum);
             Assert.Equal(5, Slider.Maximum);
@@ -154,8 +155,7 @@ namespace PRIRONOR.Tests
         [Fact]
         public void PlayStepsAndLoopsOverTheFrames()
         {
-            Data.Load(WriteWalk());
-            typeof(frm3DViewer).GetMethod("UpdateFields", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_form, null);
+            LoadWalk();
             Call("btnStartPlay_Click", EventArgs.Empty);
             bool[] seen = new bool[6];
             DateTime end = DateTime.Now.AddSeconds(3);
