@@ -156,6 +156,9 @@ namespace PRIRONOR.Tests
         public void PlayStepsAndLoopsOverTheFrames()
         {
             LoadWalk();
+            int uiThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+            bool offThread = false;
+            Slider.ValueChanged += (s, e) => offThread |= System.Threading.Thread.CurrentThread.ManagedThreadId != uiThread;
             Call("btnStartPlay_Click", EventArgs.Empty);
             bool[] seen = new bool[6];
             DateTime end = DateTime.Now.AddSeconds(3);
@@ -165,6 +168,7 @@ namespace PRIRONOR.Tests
                 seen[_view.curFrame] = true;
             }
             Assert.True(seen[2] && seen[3] && seen[4] && seen[5]);
+            Assert.False(offThread);
         }
 
         [Fact]

@@ -141,7 +141,7 @@ namespace PRIRONOR.DataStructures {
             OpenGL.GL.glTranslatef(0.6f, 0.6f, 1.5f);
             OpenGL.GL.glRotatef(-(_rotx + _dx), 0.0f, 0.0f, 1.0f);
             OpenGL.GL.glTranslatef(-0.6f, -0.6f, -1.5f);
-            _BPData.Paint(_curFrame);
+            _BPData.Paint(FrameID);
 
             // The floor grid has 7 by 4 tiles on a 1.2 pitch. Each tile is 1.16 wide, leaving 0.04
             // gaps as grid lines. For example, tile k=0, j=0 spans x from -2.38 to -1.22.
@@ -157,9 +157,9 @@ namespace PRIRONOR.DataStructures {
             // Four solid strips frame the tiled area on all sides, out to x = 10.2 and y = 5.6
             // before the offset is applied.
             OpenGL.WGL.drawRectangle(new vector3f(10.2f + cx, -0.02f + cy, 0f + cz), new vector3f(10.2f + cx, -2f + cy, 0f + cz), new vector3f(-2f + cx, -0.02f + cy, 0f + cz), new vector3f(-2f + cx, -2f + cy, 0f + cz));
-            OpenGL.WGL.drawRectangle(new vector3f(10.2f + cx, 5.6f + cy, 0f + cz), new vector3f(10.2f + cx, 3.62f + cy, 0f + cz), new vector3f(-2f + cx, 5.6f + cy, 0f + cz), new vector3f(-2f + cx, 3.62f + cy, 0f + cz));
-            OpenGL.WGL.drawRectangle(new vector3f(10.2f + cx, 3.62f + cy, 0f + cz), new vector3f(10.2f + cx, -0.02f + cy, 0f + cz), new vector3f(7.22f + cx, 3.62f + cy, 0f + cz), new vector3f(7.22f + cx, -0.02f + cy, 0f + cz));
-            OpenGL.WGL.drawRectangle(new vector3f(-0.02f + cx, 3.62f + cy, 0f + cz), new vector3f(-0.02f + cx, -0.02f + cy, 0f + cz), new vector3f(-2f + cx, 3.62f + cy, 0f + cz), new vector3f(-2f + cx, -0.02f + cy, 0f + cz));
+            OpenGL.WGL.drawRectangle(new vector3f(10.2f + cx, 5.6f + cy, 0f + cz), new vector3f(10.2f + cx, 4.82f + cy, 0f + cz), new vector3f(-2f + cx, 5.6f + cy, 0f + cz), new vector3f(-2f + cx, 4.82f + cy, 0f + cz));
+            OpenGL.WGL.drawRectangle(new vector3f(10.2f + cx, 4.82f + cy, 0f + cz), new vector3f(10.2f + cx, -0.02f + cy, 0f + cz), new vector3f(8.42f + cx, 4.82f + cy, 0f + cz), new vector3f(8.42f + cx, -0.02f + cy, 0f + cz));
+            OpenGL.WGL.drawRectangle(new vector3f(-0.02f + cx, 4.82f + cy, 0f + cz), new vector3f(-0.02f + cx, -0.02f + cy, 0f + cz), new vector3f(-2f + cx, 4.82f + cy, 0f + cz), new vector3f(-2f + cx, -0.02f + cy, 0f + cz));
             // Shows the finished back buffer, so everything must be drawn before this call.
             OpenGL.WGL.wglSwapBuffers(uint_DC);
         }

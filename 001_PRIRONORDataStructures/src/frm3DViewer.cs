@@ -41,10 +41,13 @@ namespace PRIRONOR.DataStructures {
             _3DView = new cls3DView(_BPData);
             _3DView.Initialize(pnlOpenGL.Width, pnlOpenGL.Height);
             _Clock.Elapsed += new System.Timers.ElapsedEventHandler(_Clock_Elapsed);
+            // Elapsed is raised on this form's UI thread, which owns the slider.
+            _Clock.SynchronizingObject = this;
         }
 
         protected override void Dispose(bool disposing) {
             if (disposing) {
+                _Clock.Dispose();
                 if (components != null) {
                     components.Dispose();
                 }
@@ -333,10 +336,14 @@ namespace PRIRONOR.DataStructures {
         }
 
         /// <summary>
-        /// Fires every 20 ms on a timer thread because AutoReset is on. After the last frame it
+        /// Fires every 20 ms, on the UI thread, because AutoReset is on. After the last frame it
         /// wraps back to the first, so playback loops until Stop is pressed.
         /// </summary>
         private void _Clock_Elapsed(object sender, System.Timers.ElapsedEventArgs e) {
+            // A tick queued before Stop arrives after it; it must not step past the rewind.
+            if (!_Clock.Enabled) {
+                return;
+            }
             if (tbrFrame.Value < tbrFrame.Maximum) {
                 tbrFrame.Value++;
             } else {
