@@ -39,6 +39,8 @@ namespace PRIRONOR.Tests
             Assert.Equal(3, frame.Pblue.Sync);
 
             Assert.Throws<System.ArgumentException>(() => frame.Add(new FeaturePoint(3, 3, eColorCode.R, 7)));
+            FeaturePointFrame close = Frame(8, "cam", new FeaturePoint(500, 101, eColorCode.R, 8), new FeaturePoint(500, 100, eColorCode.R, 8));
+            Assert.Equal(new[] { 100f, 101f }, new[] { close.P(0).Y, close.P(1).Y });
         }
 
         [Fact]
@@ -86,6 +88,7 @@ namespace PRIRONOR.Tests
             Assert.Equal("cam", data.GetFrame(2).cid);
 
             Assert.Equal(2, data.CountFrames());
+            Assert.Equal(2, data.FeaturePointFrames.Count);
             Assert.Equal(5, data.Count(4));
             Assert.Equal(-1, data.Count(3));
             Assert.Equal(2f, data.P(4, 1).X);

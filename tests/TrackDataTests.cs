@@ -90,6 +90,8 @@ namespace PRIRONOR.Tests
             BodyPoint point = new BodyPoint("7:1.25:-2:3:0", eColorCode.G);
             Assert.Equal("7:1.25:-2:3:0", point.ToString());
             Assert.Equal(eVecType.Valid, point.Type);
+            BodyPoint low = new BodyPoint(300, 0, 1500, 0), high = new BodyPoint(300, 1, 1500, 0);
+            Assert.Equal(new[] { -1, 1 }, new[] { low.CompareTo(high), high.CompareTo(low) });
 
             clsBPStream stream = new clsBPStream("s;82;2;0:1:2:3:0;5:4:5:6:0");
             Assert.Equal("s;82;2;0:1:2:3:0;5:4:5:6:0", stream.ToString());

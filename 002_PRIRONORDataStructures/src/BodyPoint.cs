@@ -105,9 +105,8 @@ namespace PRIRONOR.DataStructures
             if ((X == bp2.X) && (Y == bp2.Y) && (Z == bp2.Z))
                 return 0;
 
-            // Orders by a weighted sum X*1e10 + Y*1e5 + Z, so X dominates; points that differ but
-            // give equal sums compare as 1 or -1 depending on which side is asked.
-            if ((X * 1e10f + Y * 100000 + Z) > (bp2.X * 1e10f + bp2.Y * 100000 + bp2.Z))
+            // Orders by X, then Y, then Z.
+            if (X > bp2.X || (X == bp2.X && (Y > bp2.Y || (Y == bp2.Y && Z > bp2.Z))))
                 return 1;
 
             return -1;

@@ -150,9 +150,8 @@ namespace PRIRONOR.DataStructures
             if ((X == fp2.X) && (Y == fp2.Y))
                 return 0;
 
-            // Orders by X*100000 + Y, so X dominates; unequal points with equal sums give 1 or -1
-            // by which side is asked.
-            if ((X * 100000 + Y) > (fp2.X * 100000 + fp2.Y))
+            // Orders by X, then Y.
+            if (X > fp2.X || (X == fp2.X && Y > fp2.Y))
                 return 1;
 
             return -1;

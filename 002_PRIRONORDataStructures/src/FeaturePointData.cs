@@ -49,9 +49,8 @@ namespace PRIRONOR.DataStructures
 
         public SortedList FeaturePointFrames
         {
-            // SyncRoot of a plain SortedList is the list itself, so callers get the live
-            // collection.
-            get { return (SortedList)mFrames.SyncRoot; }
+            // Callers get the live collection.
+            get { return mFrames; }
         }
 
         public FeaturePointFrame LastFrame

@@ -84,21 +84,26 @@ namespace PRIRONOR.DataStructures
 
             StreamReader reader = new StreamReader(Filename);
 
-            int noStreams = int.Parse(reader.ReadLine());
-            int noConnectors = int.Parse(reader.ReadLine());
-
-            for (int s = 0; s < noStreams; s++)
-                this.Add(new clsBPStream(reader.ReadLine()));
-
-            for (int c = 0; c < noConnectors; c++)
+            try
             {
-                // Connectors loaded here are not registered on their streams, unlike those built
-                // with the other constructors.
-                clsBPConnector newConnector = new clsBPConnector(reader.ReadLine(), this);
-                _Connectors.Add(newConnector.Name, newConnector);
-            }
+                int noStreams = int.Parse(reader.ReadLine());
+                int noConnectors = int.Parse(reader.ReadLine());
 
-            reader.Close();
+                for (int s = 0; s < noStreams; s++)
+                    this.Add(new clsBPStream(reader.ReadLine()));
+
+                for (int c = 0; c < noConnectors; c++)
+                {
+                    // Connectors loaded here are not registered on their streams, unlike those
+                    // built with the other constructors.
+                    clsBPConnector newConnector = new clsBPConnector(reader.ReadLine(), this);
+                    _Connectors.Add(newConnector.Name, newConnector);
+                }
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             OnLoaded();
 

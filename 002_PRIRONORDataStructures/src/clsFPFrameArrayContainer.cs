@@ -28,14 +28,19 @@ namespace PRIRONOR.DataStructures
 
             string input = "";
 
-            // Each line becomes one array; a repeated frame number throws on Add.
-            while ((input = reader.ReadLine()) != null)
+            try
             {
-                clsFPFrameArray array = new clsFPFrameArray(input);
-                this.Add(array.fid, array);
+                // Each line becomes one array; a repeated frame number throws on Add.
+                while ((input = reader.ReadLine()) != null)
+                {
+                    clsFPFrameArray array = new clsFPFrameArray(input);
+                    this.Add(array.fid, array);
+                }
             }
-
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
         }
     }
 }

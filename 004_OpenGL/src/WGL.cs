@@ -300,7 +300,7 @@ namespace OpenGL
 
          // Only even steps draw a dash, from step i to i+1. For a length of 9.5 and a dotlength of
          // 1, counter is 9 and dashes start at steps 0, 2, 4, 6 and 8.
-         for(int i = 0; i<=counter; i+=2)
+         for(int i = 0; i<counter; i+=2)
             {
             GL.glBegin(GL.GL_LINES);
             GL.glVertex3d(pend.X + i*linenormed.X, pend.Y + i*linenormed.Y, pend.Z + i*linenormed.Z);
