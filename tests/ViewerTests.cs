@@ -33,7 +33,6 @@ namespace PRIRONOR.Tests
 
         public void Dispose()
         {
-            Field<System.Timers.Timer>(_form, "_Clock").Stop();
             _form.Dispose();
         }
 
